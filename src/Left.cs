@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class Left : Item {
+	
+
+	void OnTriggerEnter (Collider other) {
+	
+		if (other.tag.Equals("Player"))
+		{
+			// Turns the runner left (-1) and consumes the item.
+			other.transform.parent.GetComponent<PlayerAuto>().Direction = -1;
+			Eatable = false;
+		}
+		
+	}
+	
+	void OnTriggerExit (Collider other)
+	{
+	}
+}
