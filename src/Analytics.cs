@@ -76,7 +76,7 @@ public class Analytics : MonoBehaviour {
 		});
 	}
 
-	public static void sendOnExit(Analytics.Property[] properties)
+	public static void sendOnExit(params Analytics.Property[] properties)
 	{
 		instance.__sendOnExit(properties);
 	}

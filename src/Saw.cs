@@ -121,7 +121,7 @@ public class Saw : Block {
 				new XMLProperty("x", (transform.localPosition.x+0.5f).ToString()),
 				new XMLProperty("y", (-(transform.localPosition.y+0.5f)).ToString()),
 				new XMLProperty("width", transform.localScale.x.ToString()),
-				new XMLProperty("height", transform.localScale.x.ToString()),
+				new XMLProperty("height", transform.localScale.y.ToString()),
 				new XMLProperty("speed", speed.ToString()),
 				new XMLProperty("from", fromPos.ToString().Replace(" ", string.Empty)),
 				new XMLProperty("to", toPos.ToString().Replace(" ", string.Empty)),

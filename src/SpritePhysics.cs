@@ -17,6 +17,9 @@ public class SpritePhysics : MonoBehaviour
 	public	bool	freezX = false;
 	public	bool	freezY = false;
 
+	// 重力反転：天井が地面になる
+	public	bool	isReverseGravity = false;
+
 
 	public	Vector2		velocity	= new Vector2(0, 0);
 	public	Vector2		maxVelocity = new Vector2(0.14f, 0.25f);
@@ -105,7 +108,7 @@ public class SpritePhysics : MonoBehaviour
 		// 地面にいない場合 or 楕円体の動きなし　→　落ちる
 		if (!isGround && !freezY)
         {
-			velocity.y += gravity * Time.deltaTime;
+			velocity.y += (isReverseGravity ? -gravity : gravity) * Time.deltaTime;
 		}
 		
 		
@@ -122,9 +125,14 @@ public class SpritePhysics : MonoBehaviour
 		
 		// Only falling speed is capped. Upward speed is left as set, so a jump impulse may exceed
 		// maxVelocity.y.
-		if (velocity.y < -maxVelocity.y)
+		if (!isReverseGravity && velocity.y < -maxVelocity.y)
         {
 			velocity.y = -maxVelocity.y;
+		}
+		else
+		if (isReverseGravity && maxVelocity.y < velocity.y)
+		{
+			velocity.y = maxVelocity.y;
 		}
 		
 		
@@ -177,7 +185,7 @@ public class SpritePhysics : MonoBehaviour
 		float x = (float)this.transform.position.x;
 		
 		// 落ち中
-		if (velocity.y <= 0)
+		if (isReverseGravity ? velocity.y < 0 : velocity.y <= 0)
         {
 			// 左足元衝突判定
 			if (Physics.Raycast (leftFloorRay, out hit, rayDistance) && this.isCollisionPlatform( hit ))
@@ -199,7 +207,7 @@ public class SpritePhysics : MonoBehaviour
 		}
 	
 		// 浮いてる
-		if (0 < velocity.y)
+		if (isReverseGravity ? 0 <= velocity.y : 0 < velocity.y)
         {
 			// 左頭上衝突判定
 			if (Physics.Raycast(leftCeilRay, out hit, rayDistance) && this.isCollisionPlatform(hit))
@@ -252,12 +260,20 @@ public class SpritePhysics : MonoBehaviour
 		
 		
 		
+		// 重力反転中は天井が床
+		if (isReverseGravity)
+		{
+			bool isCollisionTemp = isCollisionFloor;
+			isCollisionFloor = isCollisionCeil;
+			isCollisionCeil = isCollisionTemp;
+		}
+
 		// エッジで落下
 		if (isCollisionFloor)
         {
 			// Vertical speed is zeroed only on the first landing step. While already grounded,
 			// gravity is not applied, so velocity.y stays at 0.
-			if (!isGround && velocity.y <= 0)
+			if (!isGround && (isReverseGravity ? 0 <= velocity.y : velocity.y <= 0))
             {
 				isGround = true;
 				velocity.y = 0;
@@ -286,7 +302,7 @@ public class SpritePhysics : MonoBehaviour
 		// エッジで浮遊
 		if (isCollisionCeil)
         {
-			if (!isGround && 0 < velocity.y)
+			if (!isGround && (isReverseGravity ? velocity.y < 0 : 0 < velocity.y))
             {
 				velocity.y = 0;
 			}
