@@ -201,7 +201,7 @@ namespace UnityEngine {
 
 		/// <summary>Where saves are kept; the host or a test may point it elsewhere.</summary>
 		public static string persistentDataPath {
-			get { return dataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "Game"); }
+			get { return dataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config", "unity3d", "Game"); }
 			set { dataPath = value; }
 		}
 
