@@ -37,7 +37,17 @@ public class Host {
 		return output;
 	}
 
+	/// <summary>Runs frames until the condition holds; fails past the limit.</summary>
+	public void Until (Func<bool> condition, int limit = 1200) {
+		for (int i = 0; !condition(); i++) {
+			Assert.True(i < limit, "still waiting after " + limit + " frames:\n" + State);
+			Run("frames 1");
+		}
+	}
+
 	public string State { get { return player.State(); } }
+
+	public string Levels { get { return State.Split('\n').First(l => l.StartsWith("levels:")); } }
 	public PlayerAuto Runner { get { return GameMap.instance.Player; } }
 
 	public T Block<T> () where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
