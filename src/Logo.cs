@@ -95,6 +95,7 @@ public class Logo : MonoBehaviour {
 		}
 
 		AdvertisementManager.init();
+		AdvertisementManager.CreateBanner();
 	}
 	
 	private void onShowStart() {
