@@ -27,6 +27,20 @@ public class BuildTests {
 	}
 
 	[Fact]
+	public void NestedMapObjectsBecomeChildrenOfTheOpenObject () {
+		new Player();
+		GameMapTiled tiled = new GameObject("Loader", typeof(GameMapTiled)).GetComponent<GameMapTiled>();
+		tiled.loadXML("<map width=\"28\" height=\"18\" ad=\"false\"><object name=\"Ground\" x=\"3\" y=\"5\">"
+			+ "<object name=\"Saw\" x=\"1\" y=\"-1\"/></object><object name=\"Finish\" x=\"7\" y=\"4\"/></map>");
+
+		Assert.False(tiled.IsAD);
+		Transform ground = GameObject.Find("Ground").transform;
+		Assert.Same(ground, GameObject.Find("Saw").transform.parent);
+		Assert.Equal(new Vector3(1, 1, 0), GameObject.Find("Saw").transform.localPosition);
+		Assert.Same(ground.parent, GameObject.Find("Finish").transform.parent);
+	}
+
+	[Fact]
 	public void ViewportFollowsItsCornersOnTheSourceCamera () {
 		Engine.Reset();
 		Camera source = new GameObject("Main", typeof(Camera)).GetComponent<Camera>();

@@ -51,6 +51,10 @@ public class StartTests {
 		Assert.Equal(new Vector3(12.5f, -7.5f, 0), host.Block<FinishSwitch>().transform.position);
 		Assert.Equal("Player", host.Runner.name);
 
+		// Still in level 7 a minute later, the way back to the menu map refreshes the banner.
+		host.Run("frames 3700", "press Escape", "frames 1");
+		Assert.EndsWith("AdmobShow\nAdmobRefresh\n", host.printed);
+
 		host = Host.AtLevel(8);
 		Assert.EndsWith("AdmobHide\n", host.printed);
 	}
@@ -72,7 +76,11 @@ public class StartTests {
 	[Fact]
 	public void ContinueOpensTheLevelAfterTheLastClearedUpTo85 () {
 		Host.AtLevel(5);
-		Host host = new Host(Host.Cleared(85));
+		// Clears are counted from level 1 up to the first gap.
+		Host host = new Host(new Dictionary<int, int> { { 1, 0 }, { 2, 0 }, { 5, 0 } });
+		host.Run("click Continue", "frames 45");
+		Assert.Contains("scene: game  level: 3", host.State);
+		host = new Host(Host.Cleared(85));
 		host.Run("click Continue", "frames 45");
 		Assert.Contains("scene: game  level: 85", host.State);
 	}
@@ -107,32 +115,29 @@ public class StartTests {
 		Assert.True(host.player.IsQuit);
 	}
 
+	private static void settingsApply (Host host, bool on) {
+		string setting = on ? "on" : "off";
+		Assert.Contains("music: " + (on ? "playing" : "stopped") + "  sound: " + setting + "  music setting: " + setting, host.State);
+		Assert.Equal(on ? 3 : 0, GameObject.Find("Sound").GetComponent<tk2dSprite>().spriteId);
+		Assert.Equal(on ? 1 : 2, GameObject.Find("Music").GetComponent<tk2dSprite>().spriteId);
+		Assert.Equal(on ? 1f : 0f, NGUITools.soundVolume);
+		host.Run("click Start", "frames 45");
+		host.Until(() => host.Block<FinishSwitch>().ON);
+		Assert.Equal(on, host.Block<FinishSwitch>().audio.isPlaying);
+		host.Until(() => host.Runner.IsFinish);
+		Assert.Equal(on, host.Block<Finish>().audio.isPlaying);
+	}
+
 	[Fact]
 	public void SoundAndMusicSwitchesAreSavedAndApplied () {
 		Host host = new Host();
 		host.Run("click Sound", "click Music", "frames 1");
-		Assert.Contains("music: stopped  sound: off  music setting: off", host.State);
-		Assert.Equal(0, GameObject.Find("Sound").GetComponent<tk2dSprite>().spriteId);
-		Assert.Equal(2, GameObject.Find("Music").GetComponent<tk2dSprite>().spriteId);
-		Assert.Equal(0f, NGUITools.soundVolume);
-		host.Run("click Start", "frames 45");
-		host.Until(() => host.Block<FinishSwitch>().ON);
-		Assert.False(host.Block<FinishSwitch>().audio.isPlaying);
-		host.Until(() => host.Runner.IsFinish);
-		Assert.False(host.Block<Finish>().audio.isPlaying);
+		settingsApply(host, false);
 
 		host = new Host(saves: Application.persistentDataPath);
 		Assert.Contains("music: stopped  sound: off  music setting: off", host.State);
 		host.Run("click Sound", "click Music", "frames 1");
-		Assert.Contains("music: playing  sound: on  music setting: on", host.State);
-		Assert.Equal(3, GameObject.Find("Sound").GetComponent<tk2dSprite>().spriteId);
-		Assert.Equal(1, GameObject.Find("Music").GetComponent<tk2dSprite>().spriteId);
-		Assert.Equal(1f, NGUITools.soundVolume);
-		host.Run("click Start", "frames 45");
-		host.Until(() => host.Block<FinishSwitch>().ON);
-		Assert.True(host.Block<FinishSwitch>().audio.isPlaying);
-		host.Until(() => host.Runner.IsFinish);
-		Assert.True(host.Block<Finish>().audio.isPlaying);
+		settingsApply(host, true);
 	}
 
 	[Fact]

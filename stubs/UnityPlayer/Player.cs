@@ -122,7 +122,7 @@ namespace UnityPlayer {
 			GameObject obj = GameObject.Find(name);
 			if (obj == null) return "-";
 			UILabel l = obj.GetComponent<UILabel>();
-			return "\"" + l.text.Replace("\n", " ") + "\" " + (l.alpha > 0 ? "shown" : "hidden");
+			return "\"" + l.text.Replace("\n", " ") + "\" " + (l.alpha > 0 && l.text.Length > 0 ? "shown" : "hidden");
 		}
 
 		/// <summary>What the screen would show.</summary>
