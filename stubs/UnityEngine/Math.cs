@@ -22,7 +22,6 @@ namespace UnityEngine {
 		public float z;
 
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3 (float x, float y) : this(x, y, 0) {}
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
@@ -60,7 +59,6 @@ namespace UnityEngine {
 		public float a;
 
 		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color (float r, float g, float b) : this(r, g, b, 1) {}
 
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 
@@ -101,10 +99,7 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
-
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Mathf {

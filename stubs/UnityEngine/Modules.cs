@@ -10,27 +10,24 @@ namespace UnityEngine {
 		public static float deltaTime { get; internal set; }
 		public static float timeScale { get; set; } = 1;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float realtimeSinceStartup { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 
 		internal static void reset () {
-			time = deltaTime = realtimeSinceStartup = unscaledDeltaTime = 0;
+			time = deltaTime = unscaledDeltaTime = 0;
 			timeScale = 1;
 		}
 
 		internal static void advance (float seconds) {
 			unscaledDeltaTime = seconds;
-			realtimeSinceStartup += seconds;
 			deltaTime = seconds * timeScale;
 			time += deltaTime;
 		}
 	}
 
-	public enum KeyCode { None, Space, Escape, LeftArrow, RightArrow, UpArrow, DownArrow }
+	public enum KeyCode { Space, Escape, LeftArrow, RightArrow }
 
 	public struct Touch {
 		public Vector2 position;
-		public int fingerId;
 	}
 
 	/// <summary>Keys and touches are fed by the host; a key's down and up edges last one frame.</summary>
@@ -40,7 +37,6 @@ namespace UnityEngine {
 		private static HashSet<KeyCode> ups = new HashSet<KeyCode>();
 		private static List<Touch> touchList = new List<Touch>();
 
-		public static bool GetKey (KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown (KeyCode key) { return downs.Contains(key); }
 		public static bool GetKeyUp (KeyCode key) { return ups.Contains(key); }
 		public static int touchCount { get { return touchList.Count; } }
@@ -52,7 +48,7 @@ namespace UnityEngine {
 		}
 
 		public static void SetTouches (params Vector2[] positions) {
-			touchList = positions.Select((p, i) => new Touch { position = p, fingerId = i }).ToList();
+			touchList = positions.Select(p => new Touch { position = p }).ToList();
 		}
 
 		internal static void endFrame () {
@@ -111,7 +107,7 @@ namespace UnityEngine {
 				float t;
 				if (enter(c.bounds, ray, out t) && t <= distance) {
 					distance = t;
-					hit = new RaycastHit { point = ray.origin + ray.direction * t, distance = t, collider = c };
+					hit = new RaycastHit { point = ray.origin + ray.direction * t, collider = c };
 					found = true;
 				}
 			}
@@ -170,7 +166,6 @@ namespace UnityEngine {
 
 		public void Play () { isPlaying = true; }
 		public void Pause () { isPlaying = false; }
-		public void Stop () { isPlaying = false; }
 	}
 
 	public class TextAsset : Object {

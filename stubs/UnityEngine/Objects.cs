@@ -177,7 +177,6 @@ namespace UnityEngine {
 			return new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 		}
 
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int index) { return children[index]; }
 		public Transform FindChild (string name) { return children.FirstOrDefault(c => c.name == name); }
 	}

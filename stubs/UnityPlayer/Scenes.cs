@@ -82,7 +82,7 @@ namespace UnityPlayer {
 			manager.levels = make("Levels", list.transform);
 			manager.compass = make("Compass", list.transform);
 			manager.dragger = make("Dragger", ui.transform);
-			manager.levelInfo = make("LevelInfo", ui.transform, typeof(UILabel));
+			manager.levelInfo = make("LevelInfo", ui.transform);
 			manager.startButton = make("Start", ui.transform, typeof(StartButton), typeof(UILabel));
 			manager.continueButton = make("Continue", ui.transform, typeof(Continue), typeof(UILabel));
 			make("Music", ui.transform, typeof(MusicButton), typeof(tk2dSprite));
