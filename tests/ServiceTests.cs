@@ -33,6 +33,10 @@ public class ServiceTests : IDisposable {
 		collector.Kill();
 	}
 
+	private JsonElement onlyRecord () {
+		return JsonDocument.Parse(File.ReadAllLines(records).Single()).RootElement;
+	}
+
 	private static void awaitAnswer (Host host, string answer) {
 		for (int i = 0; i < 500 && !host.printed.Contains(answer); i++) {
 			Thread.Sleep(10);
@@ -59,7 +63,7 @@ public class ServiceTests : IDisposable {
 		Host host = Host.AtLevel(1);
 		host.Run(escape);
 		awaitAnswer(host, "stored record 1");
-		JsonElement record = JsonDocument.Parse(File.ReadAllLines(records).Single()).RootElement;
+		JsonElement record = onlyRecord();
 		Assert.Equal("voy", record.GetProperty("game").GetString());
 		Assert.Equal(GameManager.User.id, record.GetProperty("id").GetString());
 		Assert.Equal("1", record.GetProperty("exitLevel").GetString());
@@ -83,7 +87,7 @@ public class ServiceTests : IDisposable {
 		Host host = new Host();
 		new GameObject("Test", typeof(Test));
 		awaitAnswer(host, "stored record 1");
-		JsonElement record = JsonDocument.Parse(File.ReadAllLines(records).Single()).RootElement;
+		JsonElement record = onlyRecord();
 		Assert.Equal(9, record.EnumerateObject().Count());
 		Assert.Equal("sample_user", record.GetProperty("id").GetString());
 		Assert.Equal("4", record.GetProperty("exitLevel").GetString());

@@ -98,6 +98,7 @@ namespace UnityEngine {
 			Input.endFrame();
 		}
 
+		// Lazy, so each behaviour is checked just before it is called.
 		private static IEnumerable<MonoBehaviour> behaviours () {
 			foreach (GameObject obj in objects.ToArray()) {
 				foreach (Component c in obj.components.ToArray()) {
@@ -109,7 +110,7 @@ namespace UnityEngine {
 
 		private static void runStarts () {
 			foreach (MonoBehaviour b in behaviours()) {
-				if (b.started || !b.gameObject.activeInHierarchy) continue;
+				if (b.started) continue;
 				b.started = true;
 				call(b, "Start");
 			}
@@ -117,7 +118,7 @@ namespace UnityEngine {
 
 		private static void broadcast (string message) {
 			foreach (MonoBehaviour b in behaviours()) {
-				if ((b.started || message == "OnApplicationQuit") && b.gameObject.activeInHierarchy && b.enabled && !b.destroyed) call(b, message);
+				if (b.started || message == "OnApplicationQuit") call(b, message);
 			}
 		}
 

@@ -63,8 +63,6 @@ namespace UnityEngine {
 			foreach (Type type in types) AddComponent(type);
 		}
 
-		public GameObject () : this("New Game Object") {}
-
 		internal void attach (Component c) {
 			c.owner = this;
 			components.Add(c);

@@ -109,9 +109,12 @@ namespace UnityPlayer {
 			}
 		}
 
+		private static T[] onScreen<T> () where T : Component {
+			return Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
+		}
+
 		private static LevelButton[] buttons () {
-			return Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<LevelButton>())
-				.Where(b => b != null).OrderBy(b => b.transform.position.x).ToArray();
+			return onScreen<LevelButton>().OrderBy(b => b.transform.position.x).ToArray();
 		}
 
 		private static string shown (GameObject obj) {
@@ -140,8 +143,7 @@ namespace UnityPlayer {
 				s.AppendLine(string.Format("runner: x={0:F2} y={1:F2} direction={2} ground={3} die={4} deaths={5}",
 					p.x, p.y, runner.Direction, runner.IsGround, runner.IsDie, runner.DeathCount));
 			}
-			FinishSwitch[] switches = Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<FinishSwitch>()).Where(f => f != null).ToArray();
-			s.AppendLine("switches: " + string.Join(" ", switches.Select(f => f.ON ? "on" : "off")));
+			s.AppendLine("switches: " + string.Join(" ", onScreen<FinishSwitch>().Select(f => f.ON ? "on" : "off")));
 			AudioSource music = GameManager.self.GetComponent<AudioSource>();
 			s.AppendLine("music: " + (music != null && music.isPlaying ? "playing" : "stopped") + "  sound: " + (GameManager.IsSound ? "on" : "off") + "  music setting: " + (GameManager.IsMusic ? "on" : "off"));
 			s.AppendLine("UI: " + shown(GameObject.Find("UI")) + "  intro: " + shown(GameObject.Find("Intro")) + "  start: " + shown(GameObject.Find("Start")) + "  continue: " + shown(GameObject.Find("Continue")));
