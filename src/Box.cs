@@ -7,7 +7,7 @@ public class Box : Block {
 	
 	// Use this for initialization
 	void Start () {
-		
+		init();
 	}
 	
 	// Update is called once per frame

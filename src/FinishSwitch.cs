@@ -54,7 +54,7 @@ public class FinishSwitch : Block {
 	
 	void OnTriggerEnter (Collider other)
 	{
-		if (other.tag.Equals("Player"))
+		if (other.tag.Equals("Player") && !ON)
 		{
 			ON = true;
 		}

@@ -47,7 +47,7 @@ public class GameMap : MonoBehaviour {
 			}
 
 			// This is only test code
-			if(self.DEBUG) {
+			if(self != null && self.DEBUG) {
 				((MonoBehaviour)GameManager.instance).ToString();
 				GameManager.IsSound = true;
 			}

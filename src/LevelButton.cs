@@ -11,6 +11,7 @@ public class LevelButton : MonoBehaviour {
 	public UILabel label;
 	public UISprite locker;
 	private string isLock = "_true_";
+	private string lockerSprite;
 
 	/// <summary>
 	/// retryCount -1 means not cleared; a level is playable when the previous one was cleared and
@@ -25,10 +26,9 @@ public class LevelButton : MonoBehaviour {
 				label.text = level + "\n";
 			}else {
 				IsLock = true;
+				if(lockerSprite == null) lockerSprite = locker.spriteName;
 				// Positions past MAX_LEVEL show the tools sprite instead of a lock.
-				if(VOYConstants.MAX_LEVEL < level) {
-					locker.spriteName = "tools";
-				}
+				locker.spriteName = VOYConstants.MAX_LEVEL < level ? "tools" : lockerSprite;
 				locker.alpha = 1;
 				label.text = string.Empty;
 			}

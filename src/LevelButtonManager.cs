@@ -114,7 +114,7 @@ public class LevelButtonManager : MonoBehaviour {
 					if(frontButton != null && lastLevel <= VOYConstants.MAX_LEVEL) {
 						levelButtonList.Remove(frontButton);
 						float lastButtonX = levelButtonList.Last.Value.transform.localPosition.x;
-						frontButton.transform.localPosition = new Vector3(lastButtonX + 30, 0, 0);
+						frontButton.transform.localPosition = new Vector3(lastButtonX + 35, 0, 0);
 						frontButton.setLevel(lastLevel + 1);
 						levelButtonList.AddLast(frontButton);
 					}
@@ -125,7 +125,7 @@ public class LevelButtonManager : MonoBehaviour {
 					if(lastButton != null && 1 < firstLevel) {
 						levelButtonList.Remove(lastButton);
 						float firstButtonX = levelButtonList.First.Value.transform.localPosition.x;
-						lastButton.transform.localPosition = new Vector3(firstButtonX - 30, 0, 0);
+						lastButton.transform.localPosition = new Vector3(firstButtonX - 35, 0, 0);
 						lastButton.setLevel(firstLevel - 1);
 						levelButtonList.AddFirst(lastButton);
 					}

@@ -107,10 +107,14 @@ public class Logo : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Holds the logo 0.5 s, then slides it off while the loaded scene comes in.
+	/// Holds the logo 0.5 s and until the Game scene is loaded, then slides it off while that scene
+	/// comes in.
 	/// </summary>
 	private IEnumerator hide() {
 		yield return new WaitForSeconds(.5f);
+		while(loadedGameMap == null) {
+			yield return null;
+		}
 		iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(50 + -72, 0, 0),
 		                                      "time", 1f,
 		                                      "onStart", "onHideStart",

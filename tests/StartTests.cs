@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -89,11 +90,18 @@ public class StartTests {
 	public void DraggingRecyclesButtonsBetweenLevelOneAndTheToolsSlot () {
 		Host host = new Host(Host.Cleared(10));
 		LevelButton first = GameObject.Find("Levels").GetComponentsInChildren<LevelButton>().First(b => b.getLevel() == 7);
+		// Recycled buttons keep the 35 units between neighbours that the first layout has.
+		Action evenlySpaced = () => {
+			float[] xs = GameObject.Find("Levels").GetComponentsInChildren<LevelButton>().Select(b => b.transform.localPosition.x).OrderBy(x => x).ToArray();
+			Assert.All(xs.Skip(1).Zip(xs, (next, x) => next - x), gap => Assert.Equal(35f, gap));
+		};
 		host.Run("drag -5", "frames 5");
 		Assert.Equal(20, first.getLevel());
 		Assert.StartsWith("levels: 9 [ff9900]★ | 10 ", host.Levels);
+		evenlySpaced();
 		host.Run("drag 60", "frames 5");
 		Assert.StartsWith("levels: 1 [ff9900]★ | 2 [ff9900]★ | 3 ", host.Levels);
+		evenlySpaced();
 
 		host = new Host(Host.Cleared(85));
 		host.Run("drag -40", "frames 5");
