@@ -8,14 +8,12 @@ public class PlayerAuto : Block {
 	public SpritePhysics physics;
 
 	private int direction = 1;
-	private int originDirection;
 	private bool isDie;
 	private bool isFinish;
 	private int deathCount;
 
 	void Start () {
 		physics = GetComponent<SpritePhysics>();
-		originDirection = direction;
 		init();
 	}
 
@@ -75,7 +73,7 @@ public class PlayerAuto : Block {
 		base.reset();
 		isDie = false;
 		isFinish = false;
-		direction = originDirection;
+		direction = 1;
 		physics.velocity = Vector2.zero;
 		physics.isReverseGravity = false;
 		GetComponent<PlayerContoller>().IsEnableDoubleJump = false;
