@@ -48,7 +48,7 @@ public class GameMap : MonoBehaviour {
 
 			// This is only test code
 			if(self != null && self.DEBUG) {
-				((MonoBehaviour)GameManager.instance).ToString();
+				GameManager.instance.ToString();
 				GameManager.IsSound = true;
 			}
 

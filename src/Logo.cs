@@ -31,7 +31,7 @@ public class Logo : MonoBehaviour {
 		yield return null;
 
 		// 싱글톤 호출
-		((MonoBehaviour)GameManager.instance).ToString();
+		GameManager.instance.ToString();
 		
 		iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(0, 0, 0),
 		                                      "time", 1.5f,

@@ -181,8 +181,8 @@ public class SpritePhysics : MonoBehaviour
 		bool isCollisionRight	= false;
 		
 		// Yは現在値を初期値に
-		float y = (float)this.transform.position.y;
-		float x = (float)this.transform.position.x;
+		float y = this.transform.position.y;
+		float x = this.transform.position.x;
 		
 		// 落ち中
 		if (isReverseGravity ? velocity.y < 0 : velocity.y <= 0)

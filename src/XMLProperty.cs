@@ -26,10 +26,10 @@ public class XMLProperties
     public XMLProperties(XMLProperty[] properties)
     {
         for (int i = 0 ; i < properties.Length ; i++)
-             @add(properties[i]);
+             add(properties[i]);
     }
 
-    public void @add(XMLProperty property)
+    public void add(XMLProperty property)
     {
         mProperties.Add(property);
     }
