@@ -212,7 +212,7 @@ public class GameMap : MonoBehaviour {
 	/// </summary>
 	public void load(int world, int level) {
 		if(DEBUG) return;
-		GameManager.CurrentScene = "lading";
+		GameManager.CurrentScene = "loading";
 		
 		// The new map stays inactive until the old one is destroyed and lists are cleared, so its
 		// blocks register into empty lists.
