@@ -8,6 +8,7 @@ using UnityEngine;
 namespace UnityPlayer {
 	public class Player {
 		public const float FRAME = 1f / 60;
+		public const string COMMANDS = "frames N, press KEY, release KEY, touch Left|Right|Jump, untouch, click NAME, drag DX, state, quit";
 
 		public Player () {
 			Engine.Reset();
@@ -60,7 +61,7 @@ namespace UnityPlayer {
 				Application.Quit();
 				break;
 			default:
-				Console.WriteLine("? commands: frames N, press KEY, release KEY, touch Left|Right|Jump, untouch, click NAME, drag DX, state, quit");
+				Console.WriteLine("? commands: " + COMMANDS);
 				break;
 			}
 		}
@@ -155,7 +156,7 @@ namespace UnityPlayer {
 	public static class Program {
 		public static void Main (string[] args) {
 			Player player = new Player();
-			Console.WriteLine("Unity player stand-in. Commands: frames N, press KEY, release KEY, touch Left|Right|Jump, untouch, click NAME, drag DX, state, quit");
+			Console.WriteLine("Unity player stand-in. Commands: " + Player.COMMANDS);
 			string line;
 			while (!player.IsQuit && (line = Console.ReadLine()) != null) {
 				Console.Write(player.Run(line));
